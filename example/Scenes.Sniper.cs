@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// ---- 3: sniper missions ----
+
+	static void Sniper ()
+	{
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh: clean engine, its own saved-progress file, the game's statics
+/// at their first values, and the console captured so log lines can be checked.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly StringWriter Log = new StringWriter ();
+	readonly TextWriter console = Console.Out;
+	readonly string prefs = Path.GetTempFileName ();
+
+	protected GameTest ()
+	{
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
+		Host.Reset ();
+		Scenes.Register ();
+		levels.currentlevel = 1;
+		levels.bearkill = levels.gaindakill = levels.lionkill = levels.hippokill = levels.mankill = levels.scoreup = 0;
+		DamageManager.hp = 100;
+		scene1load.haspasssed = false;
+		ProgressBarEvents.volumevalue = 1f;
+		load.loadlevelnumber = 0;
+		playermove.picksword = false;
+		MISSITIONMANAGER.missionnumber = 9;
+		MISSITIONMANAGER.enemykilled = MISSITIONMANAGER.bulletfired = 0;
+		MISSITIONMANAGER.headshot = false;
+		Gamemanager.guienabled = Gamemanager.guienable1 = true;
+		Console.SetOut (Log);
+	}
+
+	public void Dispose ()
+	{
+		Console.SetOut (console);
+		File.Delete (prefs);
+	}
+
+	/// <summary>Loads a scene by build index and runs its first frame.</summary>
+	protected static void Start (int scene)
+	{
+		Host.Load (scene);
+		Host.Frame ();
+	}
+
+	/// <summary>Feeds typed commands, as a player types them into the example.</summary>
+	protected static void Type (params string[] lines)
+	{
+		foreach (var line in lines) Program.Execute (line);
+	}
+
+	protected static GameObject Find (string name) { return GameObject.Find (name); }
+	protected static bool Shown (string name) { var g = GameObject.Find (name); return g != null && g.activeInHierarchy; }
+}
