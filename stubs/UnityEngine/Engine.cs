@@ -36,6 +36,7 @@ namespace UnityEngine
 			Application.pendingLevel = -1; Application.pendingAsync = null;
 			QuitRequested = false;
 			PlayerPrefs.values = null;
+			AdmobAd.instance = null;
 		}
 
 		/// <summary>Keeps an object and its children outside the scene, as a prefab.</summary>
@@ -196,6 +197,7 @@ namespace UnityEngine
 		{
 			var map = new Dictionary<Object, Object> ();
 			GameObject root = CloneTree (source, null, map);
+			root.name += "(Clone)";
 			root.transform.position = position;
 			root.transform.rotation = rotation;
 			foreach (var copy in map.Values.OfType<Component> ().Where (c => !(c is Transform)))

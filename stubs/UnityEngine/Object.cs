@@ -77,7 +77,7 @@ namespace UnityEngine
 
 		public void SetActive (bool value)
 		{
-			if (value == active) return;
+			if (value == active || Host.building) { active = value; return; }
 			var before = Host.ScriptsBelow (this).Where (m => m.gameObject.activeInHierarchy).ToList ();
 			active = value;
 			if (value)
