@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class AdmobAd
 {
-	static AdmobAd instance;
+	internal static AdmobAd instance; // Host.Reset clears it: a fresh run has no interstitial loaded
 	bool loaded;
 
 	public static AdmobAd Instance () { return instance ?? (instance = new AdmobAd ()); }

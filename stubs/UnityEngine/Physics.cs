@@ -78,6 +78,18 @@ namespace UnityEngine
 			Collider own = GetComponent<Collider> ();
 			if (!own || !own.enabled || own.isTrigger) { transform.position += move; return; }
 			var solids = Physics.Colliders ().Where (c => !c.isTrigger && !c.rigidbody && c.transform.root != transform.root).ToList ();
+			// A body a script has moved into a solid (as the sword pick-up moves the player) is pushed
+			// out the shortest way, as Unity's solver does, unless that is over half its own size.
+			foreach (var c in solids.Where (c => c.bounds.Intersects (own.bounds)).ToList ()) {
+				Bounds a = own.bounds, b = c.bounds;
+				var ways = new[] { new Vector3 (b.max.x - a.min.x, 0, 0), new Vector3 (b.min.x - a.max.x, 0, 0), new Vector3 (0, b.max.y - a.min.y, 0),
+					new Vector3 (0, b.min.y - a.max.y, 0), new Vector3 (0, 0, b.max.z - a.min.z), new Vector3 (0, 0, b.min.z - a.max.z) };
+				Vector3 way = ways.OrderBy (w => w.magnitude).First ();
+				if (way.magnitude >= Vector3.Scale (a.extents, way.normalized).magnitude) continue;
+				transform.position += way;
+				if (Vector3.Dot (velocity, way) < 0) velocity -= way.normalized * Vector3.Dot (velocity, way.normalized);
+				touching.Add (Physics.Pair (own, c));
+			}
 			int steps = Mathf.Clamp ((int)System.Math.Ceiling (move.magnitude / 0.1f), 1, 200);
 			for (int i = 0; i < steps; i++)
 				for (int axis = 0; axis < 3; axis++) {

@@ -42,9 +42,12 @@ public class dfButton : dfControl
 public class dfProgressBar : dfControl
 {
 	float value;
+	public float MinValue = 0f, MaxValue = 100f;
+	/// <summary>Kept within MinValue..MaxValue, as the kit's bar does (a full health bar stays at 100).</summary>
 	public float Value {
 		get { return value; }
 		set {
+			value = Mathf.Clamp (value, MinValue, MaxValue);
 			if (this.value == value) return;
 			this.value = value;
 			Host.SendToObject (gameObject, "OnValueChanged", this, value);
