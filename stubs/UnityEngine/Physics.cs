@@ -80,7 +80,7 @@ namespace UnityEngine
 			var solids = Physics.Colliders ().Where (c => !c.isTrigger && !c.rigidbody && c.transform.root != transform.root).ToList ();
 			// A body a script has moved into a solid (as the sword pick-up moves the player) is pushed
 			// out the shortest way, as Unity's solver does, unless that is over half its own size.
-			foreach (var c in solids.Where (c => c.bounds.Intersects (own.bounds)).ToList ()) {
+			foreach (var c in solids.Where (s => s.bounds.Intersects (own.bounds)).ToList ()) {
 				Bounds a = own.bounds, b = c.bounds;
 				var ways = new[] { new Vector3 (b.max.x - a.min.x, 0, 0), new Vector3 (b.min.x - a.max.x, 0, 0), new Vector3 (0, b.max.y - a.min.y, 0),
 					new Vector3 (0, b.min.y - a.max.y, 0), new Vector3 (0, 0, b.max.z - a.min.z), new Vector3 (0, 0, b.min.z - a.max.z) };
