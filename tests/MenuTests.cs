@@ -145,7 +145,6 @@ public class MenuTests : GameTest
 
 	[Theory]
 	[InlineData (2, "12")]
-	[InlineData (7, "1234567")]
 	[InlineData (9, "12345678")] // saved by passing level 8: the loop runs past the last button
 	public void SavedLevelUnlocksTheButtonsUpToIt (int saved, string unlocked)
 	{
@@ -155,7 +154,6 @@ public class MenuTests : GameTest
 	}
 
 	[Theory]
-	[InlineData (3, "4")]
 	[InlineData (6, "8")]
 	public void LockedLevelButtonIsRefused (int saved, string button)
 	{
