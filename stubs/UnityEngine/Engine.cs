@@ -35,6 +35,7 @@ namespace UnityEngine
 			Physics.contacts.Clear ();
 			Application.pendingLevel = -1; Application.pendingAsync = null;
 			QuitRequested = false;
+			Random.seed = 12345;
 			PlayerPrefs.values = null;
 			AdmobAd.instance = null;
 		}
