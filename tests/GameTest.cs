@@ -13,11 +13,11 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly StringWriter Log = new StringWriter ();
 	readonly TextWriter console = Console.Out;
-	readonly string prefs = Path.GetTempFileName ();
+	protected readonly string Prefs = Path.GetTempFileName ();
 
 	protected GameTest ()
 	{
-		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Prefs);
 		Host.Reset ();
 		Scenes.Register ();
 		levels.currentlevel = 1;
@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose ()
 	{
 		Console.SetOut (console);
-		File.Delete (prefs);
+		File.Delete (Prefs);
 	}
 
 	/// <summary>Loads a scene by build index and runs its first frame.</summary>
@@ -53,6 +53,10 @@ public abstract class GameTest : IDisposable
 		foreach (var line in lines) Program.Execute (line);
 	}
 
+	/// <summary>Saved progress as a player who reached that level has it.</summary>
+	protected void SaveLevel (int level) { File.WriteAllText (Prefs, "level=" + level); }
+
+	protected static string Text (string label) { return Find (label).GetComponent<dfLabel> ().Text; }
 	protected static GameObject Find (string name) { return GameObject.Find (name); }
 	protected static bool Shown (string name) { var g = GameObject.Find (name); return g != null && g.activeInHierarchy; }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,9 +9,9 @@ public class JungleLevelTests : GameTest
 		+ "coin1 coin2 coin3 coin4 coin5 diamond1 diamond2 diamond3 diamond4 diamond5").Split (' ');
 
 	// Plays level N: the saved progress says N is unlocked, as when the player chose it in the menu.
-	static void Play (int level, int saved = 0)
+	void Play (int level, int saved = 0)
 	{
-		if (saved > 0) File.WriteAllText (Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE"), "level=" + saved);
+		if (saved > 0) SaveLevel (saved);
 		levels.currentlevel = level;
 		Start (2);
 	}
@@ -27,7 +25,6 @@ public class JungleLevelTests : GameTest
 	}
 
 	static string Labels () { return string.Join (" ", UnityEngine.Object.FindObjectsOfType<dfLabel> ().Where (l => l.enabled).Select (l => l.name)); }
-	static string Text (string name) { return Find (name).GetComponent<dfLabel> ().Text; }
 	static string Clock () { return Level ().time.Text; } // also while the main panel is hidden
 	static float Bar () { return Find ("health").GetComponent<dfProgressBar> ().Value; }
 	static levels Level () { return Find ("Levels").GetComponent<levels> (); }

@@ -8,11 +8,8 @@ using Xunit;
 /// <summary>The menu jobs M1-M7 (JOBS.md), played through typed commands, then the rules they rest on.</summary>
 public class MenuTests : GameTest
 {
-	static string Prefs { get { return Environment.GetEnvironmentVariable ("PLAYERPREFS_FILE"); } }
-	static void Save (int level) { File.WriteAllText (Prefs, "level=" + level); }
 	// Quits and starts the game again on the same saved-progress file.
 	static void Restart () { Host.Reset (); Start (0); }
-	static string Text (string name) { return Find (name).GetComponent<dfLabel> ().Text; }
 	static AudioSource[] Sounds () { return UnityEngine.Object.FindObjectsOfType<AudioSource> (); }
 
 	// Opens the level select and lists the level buttons a player can press.
@@ -80,7 +77,7 @@ public class MenuTests : GameTest
 		Start (0);
 		Type ("wait 0.1");
 		Assert.Equal ("level=1", File.ReadAllText (Prefs).Trim ());
-		Save (4);
+		SaveLevel (4);
 		Restart ();
 		Assert.Equal ("1234", Unlocked ());
 		Type ("key Delete", "wait 0.1");
@@ -148,7 +145,7 @@ public class MenuTests : GameTest
 	[InlineData (9, "12345678")] // saved by passing level 8: the loop runs past the last button
 	public void SavedLevelUnlocksTheButtonsUpToIt (int saved, string unlocked)
 	{
-		Save (saved);
+		SaveLevel (saved);
 		Start (0);
 		Assert.Equal (unlocked, Unlocked ());
 	}
@@ -157,7 +154,7 @@ public class MenuTests : GameTest
 	[InlineData (6, "8")]
 	public void LockedLevelButtonIsRefused (int saved, string button)
 	{
-		Save (saved);
+		SaveLevel (saved);
 		levels.currentlevel = saved;
 		Start (0);
 		Type ("click play", "click " + button);
@@ -176,7 +173,7 @@ public class MenuTests : GameTest
 	[InlineData (8, "kill 2 lion ,1 man ,1 bear and pick 6\n\n coin with in 360s.")]
 	public void BriefTypesTheChosenLevelsGoal (int level, string goal)
 	{
-		Save (8);
+		SaveLevel (8);
 		Start (0);
 		Type ("click play", "click " + level, "wait " + (goal.Length * 0.2f + 0.2f).ToString (CultureInfo.InvariantCulture));
 		Assert.Equal (level, levels.currentlevel);
