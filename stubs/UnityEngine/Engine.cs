@@ -82,9 +82,10 @@ namespace UnityEngine
 			}
 			foreach (var s in scripts) if (s.started && Runs (s)) Send (s, "LateUpdate");
 			Physics.Step ();
+			var rendered = ActiveScripts ().ToList ();
 			foreach (var cam in ActiveComponents ().OfType<Camera> ().Where (c => c.enabled).ToList ()) {
 				Camera.current = cam;
-				foreach (var s in ActiveScripts ().ToList ()) if (Runs (s)) Send (s, "OnWillRenderObject");
+				foreach (var s in rendered) if (Runs (s)) Send (s, "OnWillRenderObject");
 			}
 			foreach (var entry in pendingDestroy.Where (e => e.Value <= Time.time + 1e-4f).ToList ()) {
 				pendingDestroy.Remove (entry);

@@ -70,14 +70,14 @@ namespace UnityEngine
 		public void AddForce (Vector3 force) { velocity += force * 0.02f; }
 
 		// Moves by velocity, held back from entering a solid collider that has no Rigidbody.
-		internal void Step (float dt, HashSet<(Collider, Collider)> touching)
+		internal void Step (float dt, List<Collider> colliders, HashSet<(Collider, Collider)> touching)
 		{
 			if (useGravity) velocity += Vector3.up * -9.81f * dt;
 			velocity *= Mathf.Clamp01 (1f - drag * dt);
 			Vector3 move = velocity * dt;
 			Collider own = GetComponent<Collider> ();
 			if (!own || !own.enabled || own.isTrigger) { transform.position += move; return; }
-			var solids = Physics.Colliders ().Where (c => !c.isTrigger && !c.rigidbody && c.transform.root != transform.root).ToList ();
+			var solids = colliders.Where (c => !c.isTrigger && !c.rigidbody && c.transform.root != transform.root).ToList ();
 			// A body a script has moved into a solid (as the sword pick-up moves the player) is pushed
 			// out the shortest way, as Unity's solver does, unless that is over half its own size.
 			foreach (var c in solids.Where (s => s.bounds.Intersects (own.bounds)).ToList ()) {
@@ -170,8 +170,8 @@ namespace UnityEngine
 		{
 			foreach (var agent in Host.ActiveComponents ().OfType<NavMeshAgent> ().ToList ()) agent.Step (Time.deltaTime);
 			var touching = new HashSet<(Collider, Collider)> ();
-			foreach (var body in Host.ActiveComponents ().OfType<Rigidbody> ().ToList ()) body.Step (Time.deltaTime, touching);
 			var all = Colliders ().ToList ();
+			foreach (var body in Host.ActiveComponents ().OfType<Rigidbody> ().ToList ()) body.Step (Time.deltaTime, all, touching);
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 					if (all[i].gameObject != all[j].gameObject && all[i].bounds.Intersects (all[j].bounds))
