@@ -58,6 +58,8 @@ namespace UnityEngine
 			building = true;
 			try { Scenes[index] (); } finally { building = false; }
 			Wake (objects.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ());
+			// As in the engine, the new scene's Start runs before any input can reach it.
+			StartAll (ActiveScripts ().ToList ());
 		}
 
 		public static void Run (float seconds)
@@ -71,8 +73,7 @@ namespace UnityEngine
 			Time.deltaTime = 0.02f * Time.timeScale;
 			Time.time += Time.deltaTime;
 			var scripts = ActiveScripts ().ToList ();
-			foreach (var s in scripts)
-				if (!s.started && Runs (s)) { s.started = true; Send (s, "Start"); }
+			StartAll (scripts);
 			foreach (var s in scripts) if (s.started && Runs (s)) Send (s, "Update");
 			foreach (var r in routines.ToList ()) Resume (r);
 			routines.RemoveAll (r => r.dead);
@@ -93,6 +94,12 @@ namespace UnityEngine
 			}
 			Input.EndFrame ();
 			Application.EndFrame ();
+		}
+
+		static void StartAll (List<MonoBehaviour> scripts)
+		{
+			foreach (var s in scripts)
+				if (!s.started && Runs (s)) { s.started = true; Send (s, "Start"); }
 		}
 
 		static bool Runs (MonoBehaviour s) { return s.Alive && s.enabled && s.gameObject.activeInHierarchy; }
