@@ -276,7 +276,7 @@ public struct Ray
 
 public static class Random
 {
-    static System.Random rng = new System.Random(12345);
+    static System.Random rng = new System.Random(Environment.TickCount);   // from the clock at each start, as the engine seeds
     public static int seed { set => rng = new System.Random(value); }
     public static float value => rng.Next(0, 16777217) / 16777216f;   // 2^24+1 steps: 0 and 1 both possible
     public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
