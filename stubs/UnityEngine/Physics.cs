@@ -11,6 +11,10 @@ namespace UnityEngine
 		public bool isTrigger;
 		public bool enabled = true;
 		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
+		/// <summary>The Rigidbody this collider moves with: its own or the nearest parent's.</summary>
+		internal Rigidbody attachedRigidbody {
+			get { for (var t = transform; t; t = t.parent) if (t.rigidbody) return t.rigidbody; return null; }
+		}
 
 		public bool Raycast (Ray ray, out RaycastHit hit, float maxDistance)
 		{
@@ -119,9 +123,10 @@ namespace UnityEngine
 		internal void Step (float dt)
 		{
 			Vector3 way = target - transform.position;
+			way.y = 0;   // it walks on the ground: its height doesn't follow the destination's
 			if (!enabled || !hasTarget || way.magnitude < 1e-4f) return;
 			transform.position += way.normalized * Mathf.Min (speed * dt, way.magnitude);
-			if (new Vector3 (way.x, 0, way.z).magnitude > 1e-4f) transform.rotation = Quaternion.LookRotation (new Vector3 (way.x, 0, way.z));
+			transform.rotation = Quaternion.LookRotation (way);
 		}
 	}
 
@@ -172,9 +177,11 @@ namespace UnityEngine
 			var touching = new HashSet<(Collider, Collider)> ();
 			var all = Colliders ().ToList ();
 			foreach (var body in Host.ActiveComponents ().OfType<Rigidbody> ().ToList ()) body.Step (Time.deltaTime, all, touching);
+			// Colliders of one object or of one Rigidbody are one body and never touch each other.
+			var bodies = all.Select (c => c.attachedRigidbody).ToList ();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
-					if (all[i].gameObject != all[j].gameObject && all[i].bounds.Intersects (all[j].bounds))
+					if (all[i].gameObject != all[j].gameObject && (!bodies[i] || bodies[i] != bodies[j]) && all[i].bounds.Intersects (all[j].bounds))
 						touching.Add (Pair (all[i], all[j]));
 			foreach (var (a, b) in touching.Where (p => !contacts.Contains (p)).ToList ()) {
 				if (!a || !b || !a.enabled || !b.enabled) continue;
