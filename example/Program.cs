@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Starts the game at scene 0 (or the build index given) and feeds one typed command a line:
+/// Starts the game at scene 0 (or the build index given, and for scene 3 the mission number, 1-9,
+/// that the mission chooser outside this code would set) and feeds one typed command a line:
 /// click NAME, key KEYCODE, hold BUTTON, release BUTTON, stick ID X Y, slide NAME VALUE,
 /// wait SECONDS, screen. It ends at the end of input or when the game quits.
 /// </summary>
@@ -13,6 +14,7 @@ public static class Program
 	public static int Main (string[] args)
 	{
 		Scenes.Register ();
+		if (args.Length > 1) MISSITIONMANAGER.missionnumber = int.Parse (args[1]);
 		Host.Load (args.Length > 0 ? int.Parse (args[0]) : 0);
 		Host.Frame ();
 		string line;
