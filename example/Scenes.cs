@@ -94,7 +94,9 @@ public static class Scenes
 		menu.main = Panel ("main", ui, true);
 		Buttons (menu.main.gameObject, "play", "option", "exit", "moregames", "rateus", "dear", "lion", "sniper");
 		menu.optionpanel = Panel ("option", ui, false);
-		Control<dfProgressBar> ("volume", menu.optionpanel.gameObject).gameObject.AddComponent<ProgressBarEvents> ();
+		var volume = Control<dfProgressBar> ("volume", menu.optionpanel.gameObject);
+		volume.MaxValue = 1;
+		volume.gameObject.AddComponent<ProgressBarEvents> ();
 		Buttons (menu.optionpanel.gameObject, "back");
 		menu.quitpanel = Panel ("quit", ui, false);
 		Buttons (menu.quitpanel.gameObject, "yes", "no");
@@ -118,7 +120,8 @@ public static class Scenes
 	static void Loading ()
 	{
 		var ui = Obj ("load");
-		ui.AddComponent<load> ().loadingbar = Control<dfProgressBar> ("loadingbar", ui);
+		var bar = ui.AddComponent<load> ().loadingbar = Control<dfProgressBar> ("loadingbar", ui);
+		bar.MaxValue = 1;
 		Obj ("GoogleAnalytics").AddComponent<GoogleAnalytics> ();
 	}
 
@@ -155,9 +158,11 @@ public static class Scenes
 		var blood = Host.Prefab (Obj ("blood"));
 		player.blood = blood;
 
-		// The sword on the ground within reach: a trigger blade and a solid hilt.
+		// The sword on the ground within reach: a trigger blade reaching 1 ahead of the grip, and a
+		// solid hilt. Boxes don't turn, so the blade's is as wide as long: it reaches ahead whichever
+		// way the player faces.
 		var sword = Obj ("Sword", null, 0.6f, 0.1f, 0.6f, "Sword");
-		Box (sword, new Vector3 (0.1f, 0.1f, 0.6f), default(Vector3), true);
+		Box (sword, new Vector3 (1, 0.1f, 1), new Vector3 (0, 0, 0.5f), true);
 		Box (sword, new Vector3 (0.05f, 0.05f, 0.2f), new Vector3 (0, 0, -0.2f));
 		sword.AddComponent<oswordpick> ();
 
@@ -204,7 +209,7 @@ public static class Scenes
 				var animal = Obj (animals[kind * 2] + i, null, at, animals[kind * 2 + 1]);
 				animal.AddComponent<NavMeshAgent> ();
 				Clips (animal, "walk", "run", "bite", "die");
-				Box (animal, new Vector3 (1, 1, 2), new Vector3 (0, 0.5f, 0));
+				Box (animal, new Vector3 (1, 1.5f, 2), new Vector3 (0, 0.75f, 0));
 				animal.AddComponent<AudioSource> ();
 				var ai = animal.AddComponent<NewBearAi> ();
 				ai.walkingpoints = new[] { Obj ("point", null, at).transform, Obj ("point", null, at + new Vector3 (0, 0, 4)).transform };
@@ -231,7 +236,7 @@ public static class Scenes
 			var muzzle = Obj ("muzzle", gun, 0, 0, 0.2f);
 			man.AddComponent<NavMeshAgent> ();
 			Clips (man, "CrouchRun", "RelaxedWalk", "Idle", "Standing", "Crouch", "StandingFire", "Run");
-			Box (man, new Vector3 (0.63f, 1, 0.79f), new Vector3 (0, 0.5f, 0.15f));
+			Box (man, new Vector3 (0.52f, 1.62f, 0.36f), new Vector3 (0.11f, 0.77f, 0.02f));
 			man.AddComponent<AudioSource> ();
 			var ai = man.AddComponent<eyedetection> ();
 			var manRagdoll = Host.Prefab (Obj ("raggedMan"));
@@ -239,7 +244,9 @@ public static class Scenes
 			ai.raggedMax = manRagdoll;
 			ai.blood = blood;
 			ai.petrolpoints = new[] { Obj ("point", group, 0, 0, 0), Obj ("point", group, 6, 0, 0) };
-			ai.cruttentStatus = eyedetection.Status.petrol;
+			// man patrols, man2 keeps his tower, man3 rests at each point.
+			ai.cruttentStatus = new[] { eyedetection.Status.petrol, eyedetection.Status.idel, eyedetection.Status.relaxedpetrol }[i];
+			ai.TowerEnemy = i == 1;
 			ai.targettag = "Player";
 			ai.target = warrior.transform;
 			ai.hidingpoint = Obj ("hidingpoint", group, 0, 0, 6);
@@ -293,7 +300,7 @@ public static class Scenes
 		dinoState.dieClip = Clip ("die", 2);
 		dinoState.PlayerBlood = Host.Prefab (Obj ("PlayerBlood"));
 		var deer = Obj ("deer", null, -10, 0, 10);
-		Box (deer, new Vector3 (1, 1, 1.5f), new Vector3 (0, 0.5f, 0));
+		Box (deer, new Vector3 (1, 1.5f, 1.5f), new Vector3 (0, 0.75f, 0));
 		deer.AddComponent<Rigidbody> ();
 		Clips (deer, "4LegsDeath");
 		deer.AddComponent<dienow> ();
@@ -351,9 +358,14 @@ public static class Scenes
 		manager.enemieslevel5 = Squad (5, 1, NS.changeingposition, NS.idel).Prepend (Soldier<EnemyAi> (5, 0).gameObject).ToArray ();
 		var hunter = Soldier<newenemyai> (6, 0);
 		hunter.cruttentStatus = newenemyai.Status.petrol;
+		// He patrols toward the player, who comes within his sight on the way.
+		hunter.petrolpoints[0].transform.localPosition = new Vector3 (0, 0, -15);
+		hunter.petrolpoints[1].transform.localPosition = new Vector3 (0, 0, -5);
 		manager.enemieslevel6 = Squad (6, 1, NS.relaxedpetrol).Prepend (hunter.gameObject).ToArray ();
 		manager.enemieslevel7 = Squad (7, 0, NS.idel, NS.petrol, NS.changeingposition);
 		manager.enemieslevel8 = Squad (8, 0, NS.relaxedpetrol, NS.idel, NS.petrol, NS.changeingposition);
+		// Mission 9 plays from position 8; its six soldiers are in no group, so every mission keeps them.
+		Squad (9, 0, NS.petrol, NS.relaxedpetrol, NS.idel, NS.holdingcaptive, NS.idel, NS.relaxedpetrol);
 
 		// The rifle's bullet: the camera orbits the first child, the shell.
 		var bullet = Obj ("sniperbullet", null, default(Vector3), "Bullet");
@@ -379,14 +391,15 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Soldier k of a mission in its own rig (the parent the mission manager removes), 12 apart:
+	/// Soldier k of a mission in its own rig (the parent the mission manager removes), 12 apart,
+	/// 40 ahead of the mission's player position (mission 9's 80 ahead of position 8):
 	/// agent, every clip the soldier scripts play, collider, firing positions, bullet, two
 	/// petrol points 3 either side and a hidingpoint 3 behind.
 	/// </summary>
 	static T Soldier<T> (int mission, int k, string name = null) where T : MonoBehaviour, new()
 	{
 		name = name ?? "soldier" + mission + (k + 1);
-		var rig = Obj (name + " rig", null, 100 * mission + 12 * k, 0, 40);
+		var rig = Obj (name + " rig", null, 100 * Mathf.Min (mission, 8) + 12 * k, 0, mission == 9 ? 80 : 40);
 		var g = Obj (name, rig);
 		g.AddComponent<NavMeshAgent> ();
 		Clips (g, "CrouchRun", "RelaxedWalk", "Idle", "Standing", "Crouch", "StandingFire", "Run", "Move_Walk225", "Move_Sprint450");

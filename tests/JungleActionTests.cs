@@ -54,12 +54,14 @@ public class JungleActionTests : GameTest
 	// The touch button again in sword mode: an attack, which holds the Sword bool for a second.
 	static void Swing () { playermove.picksword = true; Frame (); }
 
-	// The thing walks into the blade, just beyond the player, for a frame, and back if still there.
+	// The thing walks in along the ground to just in front of the player, into the held blade, for
+	// a frame, and back if still there.
 	static void Strike (GameObject thing)
 	{
 		var box = thing.GetComponent<BoxCollider> ();
 		Vector3 home = thing.transform.position;
-		thing.transform.position = Sword.position - box.center + new Vector3 (0, 0, box.size.z / 2 - 0.2f);
+		Vector3 at = Sword.position - box.center + new Vector3 (0, 0, box.size.z / 2 - 0.2f);
+		thing.transform.position = new Vector3 (at.x, 0, at.z);
 		Frame ();
 		if (thing.activeSelf) thing.transform.position = home;
 		Frame ();
@@ -204,11 +206,10 @@ public class JungleActionTests : GameTest
 		var soldier = Find ("soldier61").transform;
 		var ai = soldier.GetComponent<newenemyai> ();
 		var player = Find ("Player").transform;
-		Type ("wait 0.1");
-		player.position = soldier.position + soldier.forward * 10;
-		Frame ();
+		// On his patrol he comes within sight of the player at position 6.
+		for (int i = 0; i < 500 && ai.cruttentStatus == newenemyai.Status.petrol; i++) Frame ();
 		Assert.Equal (newenemyai.Status.followtarget, ai.cruttentStatus);
-		for (int i = 0; i < 100 && Count ("enemybullet(Clone)") == 0; i++) Frame ();
+		for (int i = 0; i < 300 && Count ("enemybullet(Clone)") == 0; i++) Frame ();
 		var sound = Find ("firesound(Clone)").transform.position;
 		Assert.True (sound == new Vector3 (soldier.position.x, 0.1f, soldier.position.z));
 		// Each shot leaves its sound for a second.
@@ -274,7 +275,8 @@ public class JungleActionTests : GameTest
 		PickSword ();
 		var deer = Find ("deer");
 		Assert.False (deer.animation.IsPlaying ("4LegsDeath"));
-		deer.transform.position = Sword.TransformPoint (new Vector3 (0, 0, -0.2f)) + new Vector3 (0, -0.5f, 0.7f);
+		Vector3 hilt = Sword.TransformPoint (new Vector3 (0, 0, -0.2f));
+		deer.transform.position = new Vector3 (hilt.x, 0, hilt.z + 0.7f);
 		Frame ();
 		Assert.True (deer.animation.IsPlaying ("4LegsDeath"));
 	}
