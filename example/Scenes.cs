@@ -160,8 +160,10 @@ public static class Scenes
 
 		// The sword on the ground within reach: a trigger blade reaching 1 ahead of the grip, and a
 		// solid hilt. Boxes don't turn, so the blade's is as wide as long: it reaches ahead whichever
-		// way the player faces.
+		// way the player faces. It lies with the blade pointing away from where the pick-up brings
+		// the body; the hand turns it to its held rotation.
 		var sword = Obj ("Sword", null, 0.6f, 0.1f, 0.6f, "Sword");
+		sword.transform.rotation = Quaternion.Euler (0, 90, 0);
 		Box (sword, new Vector3 (1, 0.1f, 1), new Vector3 (0, 0, 0.5f), true);
 		Box (sword, new Vector3 (0.05f, 0.05f, 0.2f), new Vector3 (0, 0, -0.2f));
 		sword.AddComponent<oswordpick> ();

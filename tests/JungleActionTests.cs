@@ -94,6 +94,7 @@ public class JungleActionTests : GameTest
 		Player.position = Vector3.zero;
 		Type ("wait 0.5");
 		PickSword ();
+		Assert.DoesNotContain ("Exception", Log.ToString ());
 		Assert.InRange (Player.position.y, -0.05f, 0.05f);
 		Assert.Same (Body.GetBoneTransform (HumanBodyBones.RightHand), Sword.parent);
 		Assert.True (Body.GetBool ("Stance") && !Body.GetBool ("Sword"));
