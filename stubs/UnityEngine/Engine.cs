@@ -193,6 +193,7 @@ namespace UnityEngine
 			if (obj.destroyed) return;
 			if (obj is GameObject g) {
 				foreach (Transform child in g.transform) DestroyNow (child.gameObject);
+				foreach (var m in g.components.OfType<MonoBehaviour> ().Where (m => m.awoken).ToList ()) Send (m, "OnDestroy");
 				if (g.transform.parent) g.transform.parent.children.Remove (g.transform);
 				objects.Remove (g);
 				foreach (var c in g.components) c.destroyed = true;

@@ -170,6 +170,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine); }
 		public void Invoke (string methodName, float time) { Host.invokes.Add (new Host.Invocation { owner = this, method = methodName, at = Time.time + time }); }
+		public bool IsInvoking (string methodName) { return Host.invokes.Exists (c => c.owner == this && c.method == methodName); }
+		public void CancelInvoke (string methodName) { Host.invokes.RemoveAll (c => c.owner == this && c.method == methodName); }
 		public static void print (object message) { Debug.Log (message); }
 
 		internal override void OnCloned () { awoken = started = false; }
