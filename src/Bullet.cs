@@ -31,4 +31,9 @@ public float force;
 	Time.timeScale=1;
 	Destroy(gameObject);
 	}
+	// A bullet that hits nothing is destroyed after 5 seconds; normal time comes back with it.
+	void OnDestroy()
+	{
+	Time.timeScale=1;
+	}
 }

@@ -49,8 +49,8 @@ public class EnemyAi : MonoBehaviour {
 					currentanimation="CrouchRun";
 					gameObject.GetComponent<BoxCollider>().center=new Vector3(0f, 0.5f, 0.15f);
 					gameObject.GetComponent<BoxCollider>().size=new Vector3(0.63f, 1f, 0.79f);
-					// Needs two or more petrolpoints, or this loop never ends.
-					while(currentindex==previousindex)
+					// With a single petrolpoint the soldier keeps to it.
+					while(currentindex==previousindex && petrolpoints.Length>1)
 					{
 						int i=Random.Range(0,petrolpoints.Length);
 						currentindex=i;

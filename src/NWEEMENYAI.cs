@@ -80,9 +80,9 @@ idel,
 					currentanimation="CrouchRun";
 					gameObject.GetComponent<BoxCollider>().center=new Vector3(0f, 0.5f, 0.15f);
 					gameObject.GetComponent<BoxCollider>().size=new Vector3(0.63f, 1f, 0.79f);
-					// Rerolls until the index differs from the last point, so petrolpoints needs
-					// at least two entries or this never exits.
-					while(currentindex==previousindex)
+					// Rerolls until the index differs from the last point; with a single entry it
+					// keeps to that one.
+					while(currentindex==previousindex && petrolpoints.Length>1)
 					{
 						int i=Random.Range(0,petrolpoints.Length);
 						currentindex=i;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Animal AI shared by bears, lions and others; walks waypoints until the player comes within
@@ -34,7 +35,7 @@ public class NewBearAi : MonoBehaviour {
 	public float animationtimer;
 
 	// Use this for initialization
-	void Start () {
+	IEnumerator Start () {
 		if(GoogleAnalytics.instance)
 		{
 		GoogleAnalytics.instance.LogScreen("Test Scene");
@@ -42,11 +43,11 @@ public class NewBearAi : MonoBehaviour {
 		agent=transform.GetComponent<NavMeshAgent>();
 		if(target==null)
 		{
-			// Spins until a Player-tagged object exists; with none in the scene Start never
-			// returns.
+			// Looks for a Player-tagged object once a frame until one exists.
 			while(target==null)
 			{
 				target=GameObject.FindWithTag("Player");
+				if(target==null) yield return null;
 			}
 		}
 		if(currentstate==State.walk)

@@ -123,8 +123,8 @@ public class eyedetection : MonoBehaviour {
 			GetComponent<BoxCollider>().size=new Vector3(0.63f,1,0.79f);
 			
 			// Keeps rerolling until the index differs from previousindex, so the soldier moves to
-			// a different point.
-			while(currentindex==previousindex){
+			// a different point when there is more than one.
+			while(currentindex==previousindex && petrolpoints.Length>1){
 				int randomindex=UnityEngine.Random.Range(0,(petrolpoints).Length );
 				currentindex=randomindex;
 			}
@@ -362,8 +362,9 @@ public class eyedetection : MonoBehaviour {
 					
 				cruttentStatus=Status.firing;
 				// Nothing here sets targetdetected back to false. Once seen, hearing and the
-				// suspicious search stay off.
+				// suspicious search stay off, and the search's return to patrol is called off.
 				targetdetected=true;
+				CancelInvoke("changestatetopetrol");
 			}
 			
 		}
@@ -445,6 +446,7 @@ public class eyedetection : MonoBehaviour {
 		    for(int index=0;index<5;index++){
 					float randomx=transform.position.x + UnityEngine.Random.Range(-5,5);
 					float randomz=transform.position.z + UnityEngine.Random.Range(-5,5);
+					if(randompoints[index]!=null) Destroy(randompoints[index]);
 					randompoints[index]=new GameObject("Point"+(index+1));
 					randompoints[index].transform.position=new Vector3(randomx,transform.position.y,randomz);
 					// The points are parented to this soldier's parent, so transform.parent must

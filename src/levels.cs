@@ -282,7 +282,8 @@ public class levels : MonoBehaviour {
 		scorelabel.Text=scoreup.ToString();
 		
 		// Goals are checked every frame, so a levelpass coroutine starts on every frame the goal
-		// holds. flag makes the unlock save happen once.
+		// holds. flag makes the unlock save happen once, and keeps the countdown from failing a
+		// passed level.
 		if(currentlevel==1 && bearkill>=1 && mankill>=1 ){
 			
 			
@@ -372,8 +373,8 @@ public class levels : MonoBehaviour {
 		
 		
 		
-		// Once time runs out, levelfail is started every frame.
-		if(timer<=0){
+		// Once time runs out, levelfail is started every frame, unless the level is passed.
+		if(timer<=0 && !flag){
 			StartCoroutine(levelfail());
 			
 		}
@@ -401,8 +402,8 @@ public class levels : MonoBehaviour {
 		if(PlayerPrefs.GetInt("level")<=8 && !flag && PlayerPrefs.GetInt("level")<currentlevel+1)
 		{
 			PlayerPrefs.SetInt("level",currentlevel+1);
-			flag=true;
 		}
+		flag=true;
 		// The pass panel shows 2 seconds after the goal is met.
 		yield return new WaitForSeconds(2);
 		Debug.Log("levelcomplete="+bearkill);

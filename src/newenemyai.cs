@@ -26,8 +26,8 @@ public class newenemyai : MonoBehaviour {
 	public GameObject hidingpoint;
 
 	/// <summary>
-	/// currentindex and previousindex both start at 0, so the first position change always picks a
-	/// new point.
+	/// currentindex and previousindex both start at 0, so the first position change picks a new
+	/// point when there is more than one.
 	/// </summary>
 	void Start () {
 	agent =gameObject.GetComponent<NavMeshAgent>();
@@ -71,9 +71,9 @@ public class newenemyai : MonoBehaviour {
 				currentanimation=Runanimation;
 				gameObject.GetComponent<BoxCollider>().center=new Vector3(0,0.5f,0.15f);
 				gameObject.GetComponent<BoxCollider>().size=new Vector3(0.63f,1f,0.79f);
-				// Rerolls until the index differs from the last one, so the enemy always runs to a
-				// different point.
-				while(currentindex==previousindex)
+				// Rerolls until the index differs from the last one, so the enemy runs to a
+				// different point when there is more than one.
+				while(currentindex==previousindex && petrolpoints.Length>1)
 					{
 					int random=Random.Range(0,petrolpoints.Length);
 					currentindex=random;
@@ -283,6 +283,7 @@ public class newenemyai : MonoBehaviour {
 			canfollow=false;
 			}
 			targetdetected=true;
+			CancelInvoke("changestatetopetrol");
 			}
 		}
 	}
@@ -366,6 +367,7 @@ public class newenemyai : MonoBehaviour {
 			{
 			float randompointx=transform.position.x+Random.Range(-5,5);
 			float randompointz=transform.position.z+Random.Range(-5,5);
+			if(randompoints[i]!=null) Destroy(randompoints[i]);
 			randompoints[i]=new GameObject("Point"+(i+1));
 			randompoints[i].transform.position=new Vector3(randompointx,transform.position.y,randompointz); 
 			randompoints[i].transform.parent=transform.parent.transform;
@@ -385,6 +387,7 @@ public class newenemyai : MonoBehaviour {
 		relativePos1.y=0;
 		transform.rotation =Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(relativePos1), Time.time * 2);
 		
+		if(!IsInvoking("changestatetopetrol"))
 		Invoke("changestatetopetrol",5f);
 		}
 		}

@@ -577,9 +577,9 @@ public class playermove : MonoBehaviour
 	{
 		health -= damage;
 		Debug.Log ("health =" );
-		// dead is set only when health hits exactly 0; the teardown below runs on every hit
+		// dead is set once health is 0 or less; the teardown below runs on every call
 		// regardless.
-		if (health == 0) {
+		if (health <= 0) {
 			dead=true;
 			Debug.Log ("dead =" );
 

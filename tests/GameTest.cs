@@ -53,6 +53,9 @@ public abstract class GameTest : IDisposable
 		foreach (var line in lines) Program.Execute (line);
 	}
 
+	/// <summary>Plays on in a frame that must end: one that never returns fails the test instead of hanging the run.</summary>
+	protected static void Returns (Action play) { Assert.True (System.Threading.Tasks.Task.Run (play).Wait (10000), "a frame never returned"); }
+
 	/// <summary>Saved progress as a player who reached that level has it.</summary>
 	protected void SaveLevel (int level) { File.WriteAllText (Prefs, "level=" + level); }
 

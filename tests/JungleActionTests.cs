@@ -168,6 +168,15 @@ public class JungleActionTests : GameTest
 		Assert.Equal (hp - 5, DamageManager.hp);
 		Type ("wait 2.1");
 		Assert.Equal (hp - 15, DamageManager.hp);
+
+		// An animal that starts before the player is there waits for him without stopping the game.
+		var early = ((GameObject)Object.Instantiate (bear, new Vector3 (0, 0, -25), Quaternion.identity)).GetComponent<NewBearAi> ();
+		early.target = null;
+		Find ("Warrior").tag = "Untagged";
+		Returns (Frame);
+		Find ("Warrior").tag = "Player";
+		Frame ();
+		Assert.Same (Find ("Warrior"), early.target);
 	}
 
 	[Fact]
@@ -239,6 +248,10 @@ public class JungleActionTests : GameTest
 		Assert.InRange (Vector3.Angle (soldier.forward, new Vector3 (toPlayer.x, 0, toPlayer.z)), 0f, 1f);
 		Type ("wait 3.1");
 		Assert.True (ai.cruttentStatus == newenemyai.Status.petrol && soldier.animation.IsPlaying ("RelaxedWalk"));
+		// Back on patrol, the hit sends it back no more: a chase now goes on.
+		ai.cruttentStatus = newenemyai.Status.followtarget;
+		Frame ();
+		Assert.NotEqual (newenemyai.Status.petrol, ai.cruttentStatus);
 	}
 
 	[Fact]

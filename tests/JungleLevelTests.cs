@@ -72,6 +72,10 @@ public class JungleLevelTests : GameTest
 		Assert.True (Shown ("main") && !Shown ("levelcomplete"));
 		Type ("wait 0.2");
 		Assert.True (Shown ("levelcomplete") && !Shown ("main"));
+		// Time running out behind the complete panel brings no game-over panel.
+		Level ().timer = 0.01f;
+		Type ("wait 1.5");
+		Assert.True (Shown ("levelcomplete") && !Shown ("gameover"));
 		Type ("click next", "wait 1.5");
 		Assert.Equal (0, Application.loadedLevel);
 		Assert.True (Shown ("brief") && !Shown ("main"));

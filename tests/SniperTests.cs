@@ -194,6 +194,13 @@ public class SniperTests : GameTest
 		Assert.True (camera);
 		Type ("wait 0.3");
 		Assert.False (camera);
+
+		// A shot that hits nothing is gone after 5 s, and time returns to 1 with it.
+		var miss = Fire (Find ("Player").transform.position + new Vector3 (0, 300, 1000));
+		Type ("wait 0.1");
+		Assert.Equal (0.3f, Time.timeScale, 3);
+		Until (() => !miss);
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	// S6
@@ -213,6 +220,24 @@ public class SniperTests : GameTest
 		Assert.Equal (4, ShotsNear (hide));
 		Type ("wait 0.1");
 		Assert.True (soldier.animation.IsPlaying ("Crouch"));
+	}
+
+	// Sent to change position with a single point to go to, a soldier runs to it.
+	[Theory]
+	[InlineData (2, 9, "man")]
+	[InlineData (3, 4, "soldier41")]
+	[InlineData (3, 5, "soldier51")]
+	[InlineData (3, 6, "soldier61")]
+	public void OneChangePositionPointIsRunTo (int scene, int mission, string name)
+	{
+		MISSITIONMANAGER.missionnumber = mission;
+		Host.Load (scene);
+		dynamic soldier = UnityEngine.Object.FindObjectsOfType<MonoBehaviour> ().First (m => m.name == name && m.GetType ().GetField ("petrolpoints") != null);
+		GameObject point = soldier.petrolpoints[1];
+		soldier.petrolpoints = new[] { point };
+		soldier.cruttentStatus = System.Enum.Parse (soldier.cruttentStatus.GetType (), "changeingposition");
+		Transform body = soldier.transform;
+		Returns (() => Until (() => Vector3.Distance (body.position, point.transform.position) < 1));
 	}
 
 	// S7
