@@ -5,8 +5,9 @@ using Xunit;
 using ES = eyedetection.Status;
 
 /// <summary>
-/// The jungle level's action jobs L5-L8 and L11-L17 (JOBS.md), played in scene 2 (L12 in scene 3,
-/// where the newenemyai soldier is), then the rules they rest on.
+/// The jungle level's action: player, camera, sword, animals, soldiers, dinosaur, deer, water, map
+/// and detach, played in scene 2 (the newenemyai soldier in scene 3, where he is), then the rules
+/// they rest on.
 /// </summary>
 public class JungleActionTests : GameTest
 {
@@ -68,7 +69,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L5_PlayerControls ()
+	public void PlayerControls ()
 	{
 		Start (2);
 		Type ("stick LeftJoystick 0.5 1", "hold Fire2", "wait 3", "release Fire2", "stick LeftJoystick 0 0");
@@ -103,7 +104,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L6_Camera ()
+	public void CameraOrbitsZoomsAndComesBeforeAWall ()
 	{
 		Start (2);
 		var camera = Find ("Main Camera").transform;
@@ -125,7 +126,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L7_SwordHits ()
+	public void SwordHits ()
 	{
 		Start (2);
 		PickSword ();
@@ -151,7 +152,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L8_AnimalsWalkThenChaseAndBite ()
+	public void AnimalsWalkThenChaseAndBite ()
 	{
 		Start (2);
 		var bear = Find ("bear1");
@@ -180,7 +181,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L11_SoldiersSeeAndFire_HearAndSearch ()
+	public void SoldiersSeeAndFire_HearAndSearch ()
 	{
 		Start (2);
 		var man = Man ("man");
@@ -209,7 +210,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L12_NewSoldierHitSeenAndFiring ()
+	public void NewSoldierHitSeenAndFiring ()
 	{
 		MISSITIONMANAGER.missionnumber = 6;
 		Start (3);
@@ -255,7 +256,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L13_DinosaurChasesBitesAndDies ()
+	public void DinosaurChasesBitesAndDies ()
 	{
 		Start (2);
 		var dino = Find ("Dinosaur").transform;
@@ -283,7 +284,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L14_DeerDiesOnTheSword ()
+	public void DeerDiesOnTheSword ()
 	{
 		Start (2);
 		PickSword ();
@@ -296,7 +297,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L15_WaterTileRenderAndLight ()
+	public void WaterTileRenderAndLight ()
 	{
 		Start (2);
 		var water = Find ("Water");
@@ -315,7 +316,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L16_MapLogsWhatIsUnderTheMouse ()
+	public void MapLogsWhatIsUnderTheMouse ()
 	{
 		Start (2);
 		Vector3 start = Find ("ag").transform.position;
@@ -330,7 +331,7 @@ public class JungleActionTests : GameTest
 	}
 
 	[Fact]
-	public void L17_CameraLeavesThePlayer ()
+	public void CameraLeavesThePlayer ()
 	{
 		// Built as the player's child; gone from it once the scene has started.
 		Host.Load (2);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jungle level's jobs L1-L4, L9, L10 (JOBS.md), played in scene 2, then the rules they rest on.</summary>
+/// <summary>The jungle level's setup, countdown, goals, buttons, health and coins, played in scene 2, then the rules they rest on.</summary>
 public class JungleLevelTests : GameTest
 {
 	static readonly string[] Placed = ("bear1 bear2 bear3 gainda1 gainda2 lion1 lion2 lion3 hippo1 hippo2 man man2 man3 "
@@ -36,7 +36,7 @@ public class JungleLevelTests : GameTest
 	static void Walk (string pickup) { Move ("Warrior", Find (pickup).transform.position - new Vector3 (0, 0.5f, 0)); Type ("wait 0.04"); }
 
 	[Fact]
-	public void L1_Level3SetUp ()
+	public void Level3SetUp ()
 	{
 		Play (3);
 		Assert.Equal ("bear3 hippo1 hippo2 man3 coin3 diamond1 diamond2 diamond3", Gone ());
@@ -45,7 +45,7 @@ public class JungleLevelTests : GameTest
 	}
 
 	[Fact]
-	public void L2_CountdownThenGameOverASecondAfterTimeOut ()
+	public void CountdownThenGameOverASecondAfterTimeOut ()
 	{
 		Play (1);
 		Assert.Equal ("2 : 49", Text ("time"));
@@ -60,7 +60,7 @@ public class JungleLevelTests : GameTest
 	}
 
 	[Fact]
-	public void L3_Level1PassedSavesLevel2ThenNextOpensItsBrief ()
+	public void Level1PassedSavesLevel2ThenNextOpensItsBrief ()
 	{
 		Play (1);
 		Kills (1, 0, 1, 0);
@@ -85,7 +85,7 @@ public class JungleLevelTests : GameTest
 	}
 
 	[Fact]
-	public void L4_PauseStopsTimeAndResumeRestartsIt ()
+	public void PauseStopsTimeAndResumeRestartsIt ()
 	{
 		Play (1);
 		Assert.Contains ("Platform not supported", Log.ToString ());
@@ -101,7 +101,7 @@ public class JungleLevelTests : GameTest
 	}
 
 	[Fact]
-	public void L9_BearBitesLowerHealthAndTheLastOneLeavesTheRagdoll ()
+	public void BearBitesLowerHealthAndTheLastOneLeavesTheRagdoll ()
 	{
 		DamageManager.hp = 10; // hurt in the level before, as "next" keeps hp
 		Play (1);
@@ -122,7 +122,7 @@ public class JungleLevelTests : GameTest
 	}
 
 	[Fact]
-	public void L10_CoinScoresHealsAndGoes ()
+	public void CoinScoresHealsAndGoes ()
 	{
 		Play (3);
 		Move ("bear1", new Vector3 (1.2f, 0, 0));

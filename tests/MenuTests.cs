@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu jobs M1-M7 (JOBS.md), played through typed commands, then the rules they rest on.</summary>
+/// <summary>The menu, played through typed commands, then the rules it rests on.</summary>
 public class MenuTests : GameTest
 {
 	// Quits and starts the game again on the same saved-progress file.
@@ -25,7 +25,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M1_MenuNavigation ()
+	public void MenuNavigation ()
 	{
 		Start (0);
 		Assert.True (Shown ("main"));
@@ -49,7 +49,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_LevelChoiceResetsAndTypesBrief ()
+	public void LevelChoiceResetsAndTypesBrief ()
 	{
 		levels.currentlevel = 5;
 		levels.bearkill = levels.gaindakill = levels.lionkill = levels.hippokill = levels.mankill = 2;
@@ -72,7 +72,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_ProgressSavedAndDeleteWipesIt ()
+	public void ProgressSavedAndDeleteWipesIt ()
 	{
 		Start (0);
 		Type ("wait 0.1");
@@ -87,7 +87,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_Play2LoadsTheJungleThroughTheLoadingBar ()
+	public void Play2LoadsTheJungleThroughTheLoadingBar ()
 	{
 		Start (0);
 		Type ("click play", "click 1", "click play2");
@@ -104,7 +104,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M5_StoreLinks ()
+	public void StoreLinks ()
 	{
 		Start (0);
 		Type ("click moregames", "click rateus", "click dear", "click lion", "click sniper");
@@ -114,7 +114,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_VolumeCarriesToTheLevelAndBack ()
+	public void VolumeCarriesToTheLevelAndBack ()
 	{
 		Start (0);
 		Type ("click option", "slide volume 0.4");
@@ -129,7 +129,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_EscapeStopsTimeAndAsksToQuit ()
+	public void EscapeStopsTimeAndAsksToQuit ()
 	{
 		Start (0);
 		Type ("key Escape");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scene 3, the sniper missions: jobs S1-S7 and the mission rules they rest on.</summary>
+/// <summary>Scene 3, the sniper missions: setup, judging, buttons, bullet camera and soldiers, and the mission rules they rest on.</summary>
 public class SniperTests : GameTest
 {
 	static void Mission (int number)
@@ -50,11 +50,10 @@ public class SniperTests : GameTest
 		Assert.Equal (shown == "main", Shown ("main"));
 	}
 
-	// S1
 	[Theory]
 	[InlineData (1)] [InlineData (2)] [InlineData (3)] [InlineData (4)] [InlineData (5)]
 	[InlineData (6)] [InlineData (7)] [InlineData (8)] [InlineData (9)]
-	public void S1_MissionPlacesPlayerAndKeepsOnlyItsGroup (int mission)
+	public void MissionPlacesPlayerAndKeepsOnlyItsGroup (int mission)
 	{
 		Mission (mission);
 		Type ("wait 1");
@@ -69,9 +68,8 @@ public class SniperTests : GameTest
 			});
 	}
 
-	// S2
 	[Fact]
-	public void S2_Mission9CallsHelicopterAt2KillsAndPassesAt6 ()
+	public void Mission9CallsHelicopterAt2KillsAndPassesAt6 ()
 	{
 		Mission (9);
 		Counters (1, 1);
@@ -122,9 +120,8 @@ public class SniperTests : GameTest
 		AssertPanel (panel);
 	}
 
-	// S3
 	[Fact]
-	public void S3_CommanderEscapingFailsMission3 ()
+	public void CommanderEscapingFailsMission3 ()
 	{
 		Mission (3);
 		Type ("wait 1");
@@ -152,9 +149,8 @@ public class SniperTests : GameTest
 		AssertPanel (panel);
 	}
 
-	// S4
 	[Fact]
-	public void S4_NextLevelAndRestartReloadWithCountersCleared ()
+	public void NextLevelAndRestartReloadWithCountersCleared ()
 	{
 		Mission (4);
 		Counters (2, 3, true);
@@ -172,9 +168,8 @@ public class SniperTests : GameTest
 		Assert.NotNull (Find ("soldier51"));
 	}
 
-	// S5
 	[Fact]
-	public void S5_BulletCameraFollowsTheShotAndTurnsToTheSoldier ()
+	public void BulletCameraFollowsTheShotAndTurnsToTheSoldier ()
 	{
 		Mission (2);
 		var soldier = Find ("soldier21");
@@ -203,9 +198,8 @@ public class SniperTests : GameTest
 		Assert.Equal (1f, Time.timeScale);
 	}
 
-	// S6
 	[Fact]
-	public void S6_SoldiersRunToHidingpointWhenABulletAppearsFireAndHide ()
+	public void SoldiersRunToHidingpointWhenABulletAppearsFireAndHide ()
 	{
 		Mission (4);
 		var soldier = Find ("soldier41").GetComponent<NWEEMENYAI> ();
@@ -240,9 +234,8 @@ public class SniperTests : GameTest
 		Returns (() => Until (() => Vector3.Distance (body.position, point.transform.position) < 1));
 	}
 
-	// S7
 	[Fact]
-	public void S7_EnemyAiTakesCoverFiresHidesAndMovesOn ()
+	public void EnemyAiTakesCoverFiresHidesAndMovesOn ()
 	{
 		Mission (5);
 		var soldier = Find ("soldier51").GetComponent<EnemyAi> ();
