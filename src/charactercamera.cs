@@ -35,13 +35,13 @@ public class charactercamera : MonoBehaviour
 			return;
 		}
 		
-		Vector2 leftJoystickDive = dfTouchJoystick.GetJoystickPosition ("RightJoystick");
+		Vector2 rightJoystickPosition = dfTouchJoystick.GetJoystickPosition ("RightJoystick");
 		// Wraps the angle into -180..180 so it never grows without bound.
 		angle = Mathf.DeltaAngle (0, angle);
 		
 		// Squaring keeps the sign but softens small input: a deflection of 0.5 moves only 0.25 as
 		// much as a full one.
-		height -= ((leftJoystickDive.y * leftJoystickDive.y) * Mathf.Sign (leftJoystickDive.y)) * mouseSensitivity * 0.05f;
+		height -= ((rightJoystickPosition.y * rightJoystickPosition.y) * Mathf.Sign (rightJoystickPosition.y)) * mouseSensitivity * 0.05f;
 		float		minHeight = -5.0f;
 		float 		maxHeight = 12.0f;
 		
@@ -60,10 +60,10 @@ public class charactercamera : MonoBehaviour
 		height = Mathf.Clamp (height, minHeight, maxHeight);
 
 		// Calculate position
-		float temp = Mathf.Max (0.1f, currentDistance - height * 0.2f);
+		float orbitRadius = Mathf.Max (0.1f, currentDistance - height * 0.2f);
 		// The orbit radius shrinks as the camera rises: distance 5 at height 10 gives 3, never
 		// below 0.1.
-		transform.position = character.position + new Vector3 (temp * Mathf.Cos (angle * Mathf.Deg2Rad), height, temp * Mathf.Sin (angle * Mathf.Deg2Rad));
+		transform.position = character.position + new Vector3 (orbitRadius * Mathf.Cos (angle * Mathf.Deg2Rad), height, orbitRadius * Mathf.Sin (angle * Mathf.Deg2Rad));
 		
 
 		// Set rotation to look at center of characters
@@ -76,7 +76,7 @@ public class charactercamera : MonoBehaviour
 		transform.LookAt (lookAtCenter + smoothLookAtCenter);
 		
 		//------Right Joystick -------->
-		angle -= (leftJoystickDive.x * leftJoystickDive.x) * Mathf.Sign (leftJoystickDive.x) * mouseSensitivity;
+		angle -= (rightJoystickPosition.x * rightJoystickPosition.x) * Mathf.Sign (rightJoystickPosition.x) * mouseSensitivity;
 
 
 
