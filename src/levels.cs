@@ -49,7 +49,7 @@ public class levels : MonoBehaviour {
 		public float timer;
 		
 		public GameObject sound;
-		bool flag;
+		bool levelpassed;
 		/// <summary>
 		/// Sets up the scene for currentlevel: removes unused animals, men and pickups, and sets
 		/// the countdown in seconds. Level 1 gets 170 s, which is 2:50.
@@ -282,8 +282,8 @@ public class levels : MonoBehaviour {
 		scorelabel.Text=scoreup.ToString();
 		
 		// Goals are checked every frame, so a levelpass coroutine starts on every frame the goal
-		// holds. flag makes the unlock save happen once, and keeps the countdown from failing a
-		// passed level.
+		// holds. levelpassed makes the unlock save happen once, and keeps the countdown from
+		// failing a passed level.
 		if(currentlevel==1 && bearkill>=1 && mankill>=1 ){
 			
 			
@@ -374,7 +374,7 @@ public class levels : MonoBehaviour {
 		
 		
 		// Once time runs out, levelfail is started every frame, unless the level is passed.
-		if(timer<=0 && !flag){
+		if(timer<=0 && !levelpassed){
 			StartCoroutine(levelfail());
 			
 		}
@@ -399,11 +399,11 @@ public class levels : MonoBehaviour {
 		
 		// GetInt returns 0 for a missing key, so the first pass saves. The value only ever rises,
 		// and only while the stored level is at most 8.
-		if(PlayerPrefs.GetInt("level")<=8 && !flag && PlayerPrefs.GetInt("level")<currentlevel+1)
+		if(PlayerPrefs.GetInt("level")<=8 && !levelpassed && PlayerPrefs.GetInt("level")<currentlevel+1)
 		{
 			PlayerPrefs.SetInt("level",currentlevel+1);
 		}
-		flag=true;
+		levelpassed=true;
 		// The pass panel shows 2 seconds after the goal is met.
 		yield return new WaitForSeconds(2);
 		Debug.Log("levelcomplete="+bearkill);
