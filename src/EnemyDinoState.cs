@@ -347,7 +347,7 @@ public class EnemyDinoState : MonoBehaviour {
 	{
 	
 
-		GameObject player=GameObject.FindGameObjectWithTag("Player") as GameObject;
+		GameObject player=GameObject.FindGameObjectWithTag("Player");
 		direct = player.transform.position - transform.position;
 		// Y is flattened so the dinosaur turns only around the vertical axis and never tilts
 		// toward the player.
@@ -361,7 +361,7 @@ public class EnemyDinoState : MonoBehaviour {
 	{
 
 // Requires an object tagged "Player". If none is found, the dereference below throws.
-GameObject player=GameObject.FindGameObjectWithTag("Player") as GameObject;
+GameObject player=GameObject.FindGameObjectWithTag("Player");
 return Vector3.Distance(transform.position,player.transform.position);
 
 }
